@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using DevTools;
 using FluffyUnderware.Curvy;
 using FluffyUnderware.Curvy.Controllers;
 using FluffyUnderware.Curvy.Examples;
@@ -511,7 +510,7 @@ public class GameControl : MonoBehaviour
     public void BusDoor()
     {
         temp = !temp;
-        door(temp);
+        door?.Invoke(temp);
         BusDoorEvent(true);
         busdoorbtn.SetActive(false);
         SpeedUppassengers.SetActive(true);
