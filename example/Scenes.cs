@@ -160,7 +160,8 @@ public static class Scenes
         return obj;
     }
 
-    // A station: its marker (child 0) and its waiting passengers, a group of four for each train.
+    // A station: its marker (child 0) and its waiting passengers, a group of four for each train
+    // standing together, so that those who are called board together.
     static void Station(string name, GameObject level, float z)
     {
         var station = Trigger(name, level, "parking", z, 40);
@@ -171,7 +172,7 @@ public static class Scenes
             var group = Obj("Train" + t, groups);
             for (int p = 0; p < 4; p++)
             {
-                var man = Obj("Passenger" + p, group, tag: "passenger", position: new Vector3(6 + t, 0, p * 3 - 6));
+                var man = Obj("Passenger" + p, group, tag: "passenger", position: new Vector3(6 + t, 0, p * 0.1f));
                 man.AddComponent<Animation>();
                 man.AddComponent<PassengerController>();
                 Box(man, new Vector3(0.5f, 2, 0.5f), true, new Vector3(0, 1, 0));
