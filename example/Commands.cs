@@ -21,7 +21,7 @@ public static class Commands
         var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0) return "";
         string rest = words.Length > 1 ? words[1].Trim() : "";
-        int scene = Application.loadedLevel;
+        var sceneObject = Host.Objects.FirstOrDefault();
         switch (words[0])
         {
             case "press":
@@ -44,7 +44,7 @@ public static class Commands
             default:
                 return "unknown command: " + words[0] + "\n" + Help + "\n";
         }
-        if (Application.loadedLevel == scene) return "";
+        if (Host.Objects.FirstOrDefault() == sceneObject) return "";
         Host.Frame();
         return "scene " + Application.loadedLevel + "\n";
     }

@@ -24,7 +24,7 @@ public static class Scenes
         Host.Register(4, Gameplay);
     }
 
-    static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = "Untagged", Vector3 position = default)
+    public static GameObject Obj(string name, GameObject parent = null, bool active = true, string tag = "Untagged", Vector3 position = default)
     {
         var obj = new GameObject(name) { tag = tag };
         if (parent != null) obj.transform.parent = parent.transform;
@@ -43,7 +43,7 @@ public static class Scenes
         return label;
     }
 
-    static Collider Box(GameObject obj, Vector3 size, bool trigger, Vector3 center = default)
+    public static Collider Box(GameObject obj, Vector3 size, bool trigger, Vector3 center = default)
     {
         var box = obj.AddComponent<Collider>();
         box.size = size;
@@ -169,7 +169,7 @@ public static class Scenes
         var groups = Obj("passengers", station);
         for (int t = 0; t < TrainCount; t++)
         {
-            var group = Obj("Train" + t, groups);
+            var group = Obj("ForTrain" + t, groups);
             for (int p = 0; p < 4; p++)
             {
                 var man = Obj("Passenger" + p, group, tag: "passenger", position: new Vector3(6 + t, 0, p * 0.1f));

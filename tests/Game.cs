@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using FluffyUnderware.Curvy.Controllers;
 using UnityEngine;
 using Xunit;
 
@@ -22,6 +23,22 @@ public static class Game
     public static void Run(params string[] lines)
     {
         foreach (var line in lines) Commands.Run(line);
+    }
+
+    // The drive: level n of the city mode with the first train, objective read and buttons chosen.
+    public static void Drive(int level, params (string key, int value)[] prefs)
+    {
+        Load(4, prefs.Concat(new[] { ("levelno", level), ("ModeNo", 1) }).ToArray());
+        Run("press GameControl.objectiveok", "press GameControl.ButtonControl");
+    }
+
+    public static SplineController Head => Find("Locomotive").GetComponent<SplineController>();
+
+    // Puts the shown train's head at a distance along its track, its cars behind it.
+    public static void Place(float position)
+    {
+        float shift = position - Head.Position;
+        foreach (var car in Find("Train" + VehicleManager.vNo).GetComponentsInChildren<SplineController>()) car.Position += shift;
     }
 
     public static GameObject Find(string name) => Host.Find(name);
