@@ -239,7 +239,7 @@ public static class Scenes
         trafficLoco.Position = 570;
         trafficLoco.Direction = -1;
         var activate = Trigger("ActivateZone", Obj("Body", trafficLoco.gameObject), "activetrain", 0);
-        activate.transform.localPosition = new Vector3(10, 0, 0);
+        activate.transform.localPosition = new Vector3(-10, 0, 0); // the traffic train faces back, so this is over the main track
         Trigger("Water", level2, "water", 0).transform.position = new Vector3(-48, 0, 680);
         var armed = Obj("ArmedPerson", level2, tag: "armedperson");
         armed.transform.position = new Vector3(24, 0, 640);

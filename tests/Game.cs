@@ -47,14 +47,24 @@ public static class Game
 
     public static bool Shown(string name) => Find(name).activeInHierarchy;
 
-    // What the start printed meanwhile: the pages that were opened.
-    public static string Printed(Action action)
+    // A scene that a test builds for the track components that the start's scenes don't hold.
+    public static void Build(Action build)
     {
-        var previous = Console.Out;
+        Host.Reset();
+        PlayerPrefs.SetInt("rateuscounter", -1);
+        Host.Register(9, build);
+        Host.LoadScene(9);
+        Host.Frame();
+    }
+
+    // What was printed meanwhile (the pages opened), or with log, what was logged.
+    public static string Printed(Action action, bool log = false)
+    {
+        var previous = log ? Console.Error : Console.Out;
         var printed = new StringWriter();
-        Console.SetOut(printed);
+        if (log) Console.SetError(printed); else Console.SetOut(printed);
         try { action(); }
-        finally { Console.SetOut(previous); }
+        finally { if (log) Console.SetError(previous); else Console.SetOut(previous); }
         return printed.ToString();
     }
 }

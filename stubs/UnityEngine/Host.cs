@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player loop that the engine's host runs. Scenes are built by
-// what the start registers for each build index; each frame advances time, steps the plain
-// physics, calls Start and Update, runs Invoke timers and coroutines, then destroys and loads.
+// what the start registers for each build index; each frame advances time, calls Start, steps
+// the plain physics, calls Update, runs Invoke timers and coroutines, then destroys and loads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -75,9 +75,9 @@ namespace UnityEngine
             Time.deltaTime = FrameStep * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.unscaledTime += FrameStep;
-            Physics.Step();
             foreach (var m in Behaviours())
                 if (!m.started && m.awoken && Live(m)) { m.started = true; m.Send("Start"); }
+            Physics.Step();
             foreach (var m in Behaviours())
                 if (m.started && Live(m)) m.Send("Update");
             foreach (var m in Behaviours())
