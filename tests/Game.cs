@@ -43,6 +43,8 @@ public static class Game
 
     public static GameObject Find(string name) => Host.Find(name);
 
+    public static int Pref(string key) => PlayerPrefs.GetInt(key);
+
     public static T Get<T>() => Host.Objects.SelectMany(g => g.GetComponents<T>()).First();
 
     public static bool Shown(string name) => Find(name).activeInHierarchy;

@@ -5,6 +5,7 @@ using SWS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game;
 
 public class TrackComponentTests
 {
@@ -18,8 +19,8 @@ public class TrackComponentTests
 
     static void MoveTo(string name, float x, float z = 0, float seconds = 0.1f)
     {
-        Game.Find(name).transform.position = new Vector3(x, 0, z);
-        Game.Run($"wait {seconds}");
+        Find(name).transform.position = new Vector3(x, 0, z);
+        Run($"wait {seconds}");
     }
 
     [Theory]
@@ -27,7 +28,7 @@ public class TrackComponentTests
     [InlineData(5, false)]
     public void TrainWorkingCompletesStoppedOnParkingAndFailsLeavingIt(float speed, bool completed)
     {
-        Game.Build(() =>
+        Build(() =>
         {
             var train = Scenes.Obj("Train");
             train.AddComponent<Rigidbody>();
@@ -36,9 +37,9 @@ public class TrackComponentTests
             train.AddComponent<TrainWorking>().gameCond = Complete();
             Scenes.Box(Scenes.Obj("Parking", tag: "parking"), new Vector3(4, 4, 4), true);
         });
-        Game.Run("wait 0.1");
+        Run("wait 0.1");
         MoveTo("Train", 0, 10);
-        Assert.Equal((completed, !completed), (Game.Shown("complete"), Game.Shown("fail")));
+        Assert.Equal((completed, !completed), (Shown("complete"), Shown("fail")));
     }
 
     static void Bay(GameObject bays, int number)
@@ -54,8 +55,8 @@ public class TrackComponentTests
             var walker = Scenes.Obj("Walker", walkers, position: new Vector3(5, 0, p - 1)).AddComponent<characterMovement>();
             walker.transform.rotation = Quaternion.Euler(0, -90, 0);
             walker.gameObject.AddComponent<Animation>();
-            walker.dollar = Game.Find("Dollar");
-            walker.cashtext = Game.Find("Cash").GetComponent<Text>();
+            walker.dollar = Find("Dollar");
+            walker.cashtext = Find("Cash").GetComponent<Text>();
             walker.enabled = false;
         }
     }
@@ -64,7 +65,7 @@ public class TrackComponentTests
     public void ParkingBaysBoardTheirPassengersThenTheLastBayCompletes()
     {
         LevelManager levels = null;
-        Game.Build(() =>
+        Build(() =>
         {
             Scenes.Obj("Dollar").AddComponent<Animation>();
             Scenes.Obj("Cash").AddComponent<Text>();
@@ -97,27 +98,27 @@ public class TrackComponentTests
         var first = System.Linq.Enumerable.First(Host.Objects, g => g.name.StartsWith("Bay") && g.activeSelf && g != LevelManager.lastparking);
         Assert.Equal(2, levels.parkingpos.transform.childCount);
         Assert.True(first != LevelManager.lastparking && first.activeSelf && LevelManager.lastparking.activeSelf);
-        var bar = Game.Find("Bar").GetComponent<Image>();
+        var bar = Find("Bar").GetComponent<Image>();
         MoveTo("Bus", first.transform.position.x, 0, 0.3f);
         Assert.InRange(bar.fillAmount, 0.3f, 0.9f);
         MoveTo("Bus", first.transform.position.x + 1.5f);
         Assert.Equal(0, bar.fillAmount);
         MoveTo("Bus", first.transform.position.x, 0, 1);
-        Assert.False(Game.Shown("Controls") || first.transform.GetChild(0).gameObject.activeSelf);
-        Game.Run("wait 5");
-        Assert.Equal((3, 3000), (checkparking.passengerloadcount, PlayerPrefs.GetInt("cash")));
-        Assert.Equal("3000", Game.Find("Cash").GetComponent<Text>().text);
-        Assert.True(Game.Shown("Controls"));
+        Assert.False(Shown("Controls") || first.transform.GetChild(0).gameObject.activeSelf);
+        Run("wait 5");
+        Assert.Equal((3, 3000), (checkparking.passengerloadcount, Pref("cash")));
+        Assert.Equal("3000", Find("Cash").GetComponent<Text>().text);
+        Assert.True(Shown("Controls"));
         MoveTo("Bus", LevelManager.lastparking.transform.position.x, 0, 1);
-        Assert.True(Game.Shown("Sitting") && !Game.Shown("Controls") && !Game.Shown("complete"));
-        Game.Run("wait 1.5");
-        Assert.True(Game.Shown("complete"));
+        Assert.True(Shown("Sitting") && !Shown("Controls") && !Shown("complete"));
+        Run("wait 1.5");
+        Assert.True(Shown("complete"));
     }
 
     [Fact]
     public void ParkedBusStopsTrafficUntilItLeavesAndFailsOnAHit()
     {
-        Game.Build(() =>
+        Build(() =>
         {
             var bus = Scenes.Obj("Bus");
             bus.AddComponent<Rigidbody>();
@@ -131,38 +132,38 @@ public class TrackComponentTests
             Scenes.Box(traffic, Vector3.one, true);
             Scenes.Box(Scenes.Obj("Wreck", tag: "over", position: new Vector3(-10, 0, 0)), Vector3.one, false);
         });
-        var agent = Game.Find("Car").GetComponent<NavMeshAgent>();
+        var agent = Find("Car").GetComponent<NavMeshAgent>();
         MoveTo("Car", 0);
         Assert.Equal(0, agent.speed);
         MoveTo("Car", 10);
         Assert.Equal(6, agent.speed);
-        Assert.False(Game.Shown("fail"));
+        Assert.False(Shown("fail"));
         MoveTo("Wreck", 0);
-        Assert.True(Game.Shown("fail"));
+        Assert.True(Shown("fail"));
     }
 
     [Fact]
     public void CheckSigHoldsAtARedSignalUntilItTurns()
     {
-        Game.Build(() =>
+        Build(() =>
         {
             Scenes.Obj("Car").AddComponent<NavMeshAgent>();
-            Game.Find("Car").AddComponent<checkSignals>();
+            Find("Car").AddComponent<checkSignals>();
             Scenes.Obj("Red", Scenes.Obj("Signal"));
         });
-        Game.Run("press checkSignals.CheckSig Signal", "wait 1");
+        Run("press checkSignals.CheckSig Signal", "wait 1");
         Assert.True(checkSignals.StopAtSignal);
-        Game.Find("Red").SetActive(false);
-        Game.Run("wait 0.6");
+        Find("Red").SetActive(false);
+        Run("wait 0.6");
         Assert.False(checkSignals.StopAtSignal);
-        Game.Run("press checkSignals.CheckSig Signal");
+        Run("press checkSignals.CheckSig Signal");
         Assert.False(checkSignals.StopAtSignal);
     }
 
     [Fact]
     public void CheckSignalForPlayerLogsTheSignalAheadOncePerApproach()
     {
-        Game.Build(() =>
+        Build(() =>
         {
             var look = Scenes.Obj("Driver").AddComponent<checkSignalForPlayer>();
             look.distance = 10;
@@ -172,19 +173,19 @@ public class TrackComponentTests
             Scenes.Obj("Yellow", signal);
             Scenes.Box(Scenes.Obj("Stop", signal, tag: "sigstop"), Vector3.one, true);
         });
-        string log = Game.Printed(() => MoveTo("Signal", 0, 8, 1), log: true);
+        string log = Printed(() => MoveTo("Signal", 0, 8, 1), log: true);
         Assert.Equal((1, 1), (Regex.Matches(log, "stop now").Count, Regex.Matches(log, "ruk jao").Count));
-        Game.Find("Red").SetActive(false);
-        log = Game.Printed(() => { MoveTo("Signal", 0, 20); MoveTo("Signal", 0, 8, 1); }, log: true);
+        Find("Red").SetActive(false);
+        log = Printed(() => { MoveTo("Signal", 0, 20); MoveTo("Signal", 0, 8, 1); }, log: true);
         Assert.Equal((1, 1, 0), (Regex.Matches(log, "stop now").Count, Regex.Matches(log, "ready to go").Count, Regex.Matches(log, "ruk jao").Count));
     }
 
     [Fact]
     public void RotateTyresSpinsItsWheelEachFrame()
     {
-        Game.Build(() => Scenes.Obj("Wheel").AddComponent<rotateTyres>());
-        Game.Run("wait 0.034");
-        var forward = Game.Find("Wheel").transform.forward;
+        Build(() => Scenes.Obj("Wheel").AddComponent<rotateTyres>());
+        Run("wait 0.034");
+        var forward = Find("Wheel").transform.forward;
         Assert.Equal(System.Math.Cos(100 * System.Math.PI / 180), forward.z, 3);
     }
 }
