@@ -11,9 +11,11 @@ using Xunit;
 /// <summary>Starts the game as the start does and runs it through the start's commands.</summary>
 public static class Game
 {
+    // A new start of the program: the scripts' static state as a fresh process has it.
     public static void Load(int scene, params (string key, int value)[] prefs)
     {
         Host.Reset();
+        ModeSelection.FreeMoode = Constants.starttime = false;
         Scenes.Register();
         foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
         Host.LoadScene(scene);
