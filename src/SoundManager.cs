@@ -29,6 +29,18 @@ public class SoundManager : MonoBehaviour
         }
     }
 
+    void SwitchEffect(AudioSource effect, bool play)
+    {
+        if (play)
+        {
+            PlayEffect(effect);
+        }
+        else
+        {
+            effect.Stop();
+        }
+    }
+
     public void ButtonClickSound()
     {
         PlayEffect(buttonClick);
@@ -106,14 +118,7 @@ public class SoundManager : MonoBehaviour
 
     public void BusDoorOpenSound(bool open)
     {
-        if (open)
-        {
-            PlayEffect(busDoor);
-        }
-        else
-        {
-            busDoor.Stop();
-        }
+        SwitchEffect(busDoor, open);
     }
 
     public void passengerSounds()
@@ -123,13 +128,6 @@ public class SoundManager : MonoBehaviour
 
     public void CheckPostSound(bool play)
     {
-        if (play)
-        {
-            PlayEffect(checkPost);
-        }
-        else
-        {
-            checkPost.Stop();
-        }
+        SwitchEffect(checkPost, play);
     }
 }

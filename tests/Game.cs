@@ -46,6 +46,8 @@ public static class Game
     public static GameObject Find(string name) => Host.Find(name);
 
     public static int Pref(string key) => PlayerPrefs.GetInt(key);
+    public static Animator Anim(string name) => Find(name).GetComponent<Animator>();
+    public static float Fuel => Find("FuelBar").GetComponent<UnityEngine.UI.Image>().fillAmount;
 
     public static T Get<T>() => Host.Objects.SelectMany(g => g.GetComponents<T>()).First();
 

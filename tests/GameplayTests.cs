@@ -8,8 +8,6 @@ using static Game;
 
 public class GameplayTests
 {
-    static Animator Anim(string name) => Find(name).GetComponent<Animator>();
-    static float Fuel => Find("FuelBar").GetComponent<Image>().fillAmount;
     static SplineController Wagon => Find("Wagon").GetComponent<SplineController>();
     static AudioSource Sound(string name) => Find(name).GetComponent<AudioSource>();
 

@@ -8,9 +8,7 @@ using static Game;
 
 public class StationTests
 {
-    static Animator Anim(string name) => Find(name).GetComponent<Animator>();
     static string Warning => Find("warningText").GetComponent<Text>().text;
-    static float Fuel => Find("FuelBar").GetComponent<Image>().fillAmount;
     static bool CheckpostSound => Find("checkPost").GetComponent<AudioSource>().isPlaying;
     static string Reason => Find("FailedReason").GetComponent<Text>().text;
 
