@@ -78,11 +78,10 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public float clipLength = 1;
-        public string clip;
         float playingUntil = -1;
         public bool isPlaying => Time.time < playingUntil;
         public void Play() => playingUntil = Time.time + clipLength;
-        public void Play(string animation) { clip = animation; Play(); }
+        public void Play(string animation) => Play();
     }
 
     public static class AudioListener
@@ -99,7 +98,7 @@ namespace UnityEngine
         public void Stop() => playing = false;
     }
 
-    public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None }
 
     public class Rigidbody : Component
     {

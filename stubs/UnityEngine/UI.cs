@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         float fill = 1;
-        public Sprite sprite;
         public float fillAmount { get => fill; set => fill = Math.Clamp(value, 0, 1); }
     }
 
