@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,8 +62,7 @@ public static class Commands
             .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (argument == null ? 0 : 1))
             ?? throw new ArgumentException("no method " + methodName + " of " + typeName + " takes " + (argument == null ? "no" : "one") + " argument");
         var args = argument == null ? null : new[] { Convert(argument, method.GetParameters()[0].ParameterType) };
-        try { method.Invoke(target, args); }
-        catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+        method.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
     }
 
     // A GameObject argument is the object of that name; a button the scene does not hold is made.

@@ -22,15 +22,8 @@ namespace FluffyUnderware.Curvy
             }
         }
 
-        public Vector3 InterpolateByDistance(float distance) => Locate(distance, out _);
-
-        public Vector3 GetTangentByDistance(float distance)
-        {
-            Locate(distance, out var tangent);
-            return tangent;
-        }
-
-        Vector3 Locate(float distance, out Vector3 tangent)
+        // The point at that distance along the track, and the track's heading there.
+        public Vector3 InterpolateByDistance(float distance, out Vector3 tangent)
         {
             var p = Points;
             for (int i = 1; i < p.Length; i++)

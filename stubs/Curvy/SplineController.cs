@@ -15,8 +15,8 @@ namespace FluffyUnderware.Curvy.Controllers
         {
             if (Spline == null) return;
             Position = Mathf.Clamp(Position + Speed * Direction * Time.deltaTime, 0, Spline.Length);
-            transform.position = Spline.InterpolateByDistance(Position);
-            transform.rotation = Quaternion.LookRotation(Spline.GetTangentByDistance(Position) * Direction);
+            transform.position = Spline.InterpolateByDistance(Position, out var tangent);
+            transform.rotation = Quaternion.LookRotation(tangent * Direction);
         }
     }
 }

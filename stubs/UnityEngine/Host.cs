@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -121,9 +120,7 @@ namespace UnityEngine
                         .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
                 methods[key] = method;
             }
-            if (method == null) return;
-            try { method.Invoke(target, args); }
-            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            method?.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
     }
 }
