@@ -210,6 +210,8 @@ public class GameplayTests
         Assert.True(Shown("mapCamera") && Shown("CancelBtn") && !Shown("MainCamera") && !Shown("Canvas") && Time.timeScale == 0);
         Run("press MapManager.Cancle");
         Assert.True(!Shown("mapCamera") && Shown("MainCamera") && Shown("Canvas") && Time.timeScale == 1);
+        Run("press GameControl.PauseButtonClicked Pause");
+        Assert.True(Shown("pauseDialoge") && Time.timeScale == 0);
     }
 
     [Fact]
