@@ -63,7 +63,7 @@ public class CameraController : MonoBehaviour {
         {
             smooth.gameObject.SetActive(false);
             campositions.transform.GetChild(3).gameObject.SetActive(true);
-            campositions.transform.GetChild(camnum).gameObject.SetActive(false);
+            campositions.transform.GetChild(1).gameObject.SetActive(false);
         }
         else
         {

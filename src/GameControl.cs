@@ -196,6 +196,7 @@ public class GameControl : MonoBehaviour
     {
         gearDrive.SetActive(false);
         gearReverse.SetActive(true);
+        trainBrakeRatio = trainBrakeRatio / 2;
 
     }
 

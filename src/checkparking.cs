@@ -75,6 +75,7 @@ public class checkparking : MonoBehaviour {
 				// it clears.
 				campos.SetDefaultCam(this.gameObject);
 				parksucces=true;
+				StartCoroutine(characterDelay());
 				done1=true;
 			}
 		}
@@ -89,7 +90,6 @@ public class checkparking : MonoBehaviour {
 		// While boarding runs, the bay's first two children stay hidden and controls stay off.
 		// After that, the done1 branch re-enables them once.
 		if(parksucces){
-			StartCoroutine(characterDelay());
 			parkingobj.transform.GetChild(0).gameObject.SetActive(false);
 			parkingobj.transform.GetChild(1).gameObject.SetActive(false);
 			controls.SetActive(false);
@@ -112,8 +112,8 @@ public class checkparking : MonoBehaviour {
 		passenger.transform.GetChild(count).gameObject.GetComponent<characterMovement>().enabled=true;
 		yield return new WaitForSeconds(1f);
 		if(count<2){
-			StartCoroutine(characterDelay());
 			count++;
+			StartCoroutine(characterDelay());
 		}else{
 			StartCoroutine (parkaccessfalse ());
 			StopCoroutine("characterDelay");

@@ -76,8 +76,10 @@ public class GameplayTests
         Assert.InRange(control.currentSpeed, 0.5f, 1.5f);
         Run("press GameControl.ReverseButtonReleased");
         Assert.Equal(1, control.trainBrakeRatio);
-        Run("press GameControl.ReverseGearPress Reverse", "press GameControl.DriveGearPress Drive");
+        Run("press GameControl.ReverseGearPress Reverse");
         Assert.Equal(2, control.trainBrakeRatio);
+        Run("press GameControl.DriveGearPress Drive");
+        Assert.Equal(1, control.trainBrakeRatio);
         Assert.True(Shown("gearReverse") && !Shown("gearDrive"));
     }
 

@@ -19,10 +19,13 @@ public class StationTests
         Run("slider SpeedSlider 20", "wait 2", "press GameControl.ReverseButtonPressed", "wait 2", "press GameControl.ReverseButtonReleased");
     }
 
-    [Fact]
-    public void PassengersBoardAtTheFirstStopAndLeaveAtTheNextToCompleteTheLevel()
+    [Theory]
+    [InlineData(0, "MainCamera")]
+    [InlineData(3, "DoorCamera")]
+    public void PassengersBoardAtTheFirstStopAndLeaveAtTheNextToCompleteTheLevel(int cameraPresses, string camera)
     {
         Drive(1);
+        for (int press = 0; press < cameraPresses; press++) Run("press CameraController.CamBtnClick");
         var bus = Get<BusWorking>();
         StopAfter(130);
         Assert.Equal("Untagged", Find("Station1").tag);
@@ -38,7 +41,7 @@ public class StationTests
         Run("wait 2");
         Assert.True(Anim("doors").GetBool("doorclose"));
         Run("wait 3");
-        Assert.True(Shown("vehicleUiControls") && Shown("MainCamera") && !Shown("DoorCamera"));
+        Assert.True(Shown("vehicleUiControls") && Shown(camera) && Shown("MainCamera") != Shown("DoorCamera"));
 
         StopAfter(330);
         Assert.True(Shown("busdoorbtn"));

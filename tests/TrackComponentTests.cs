@@ -105,7 +105,9 @@ public class TrackComponentTests
         Assert.Equal(0, bar.fillAmount);
         MoveTo("Bus", first.transform.position.x, 0, 1);
         Assert.False(Shown("Controls") || first.transform.GetChild(0).gameObject.activeSelf);
-        Run("wait 5");
+        Run("wait 1.5");
+        Assert.False(first.transform.FindChild("passenger").GetChild(2).GetComponent<characterMovement>().enabled);
+        Run("wait 3.5");
         Assert.Equal((3, 3000), (checkparking.passengerloadcount, Pref("cash")));
         Assert.Equal("3000", Find("Cash").GetComponent<Text>().text);
         Assert.True(Shown("Controls"));
