@@ -189,7 +189,7 @@ public static class Scenes
         junction.rightTrack = Track("RightTrack", new Vector3(0, 0, 600), new Vector3(60, 0, 700));
 
         var canvas = Obj("Canvas");
-        var control = Add<GameControl>("GameControl"); // outside the canvas that the map hides: its OnDisable destroys it
+        var control = Add<GameControl>("GameControl"); // outside the canvas that the map hides
         control.sound = sound;
         control.trainBrakeRatio = 1;
         control.vehicleUiControls = Obj("vehicleUiControls", canvas);

@@ -144,7 +144,7 @@ public class BusWorking : MonoBehaviour {
     {
         if (passengers.transform.childCount > 0)
         {
-            rand = Random.Range(3, passengers.transform.childCount);
+            rand = Mathf.Min(Random.Range(3, passengers.transform.childCount + 1), passengers.transform.childCount);
             for (int i = 0; i < rand; i++)
             {
                 passengers.transform.GetChild(i).GetComponent<PassengerController>().ActiveNow = true;
@@ -153,7 +153,7 @@ public class BusWorking : MonoBehaviour {
         }
         else
         {
-            rand = Random.Range(3, stationPassengers.transform.GetChild(VehicleManager.vNo).childCount);
+            rand = Mathf.Min(Random.Range(3, stationPassengers.transform.GetChild(VehicleManager.vNo).childCount), stationPassengers.transform.GetChild(VehicleManager.vNo).childCount);
             for (int i = 0; i < rand; i++)
             {
                 stationPassengers.transform.GetChild(VehicleManager.vNo).transform.GetChild(i).GetComponent<PassengerController>().ActiveNow = true;
@@ -322,7 +322,7 @@ public class BusWorking : MonoBehaviour {
 
     IEnumerator disableAnim(Animator anim)
     {
-        yield return new WaitForSeconds(anim.GetCurrentAnimatorClipInfo(0).Length);
+        yield return new WaitForSeconds(anim.GetCurrentAnimatorStateInfo(0).length);
         anim.SetBool("salute", false);
     }
 

@@ -102,7 +102,7 @@ public class GameControl : MonoBehaviour
 
     void OnDisable()
     {
-        Destroy(gameController);
+        if (gameController == this) gameController = null;
     }
 
 

@@ -61,8 +61,6 @@ namespace UnityEngine
         public float length;
     }
 
-    public struct AnimatorClipInfo { }
-
     // Holds its parameters; every state lasts stateLength seconds.
     public class Animator : Behaviour
     {
@@ -71,7 +69,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out var b) && b;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = stateLength };
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) => new AnimatorClipInfo[1];
     }
 
     // Plays a clip for clipLength seconds of game time.

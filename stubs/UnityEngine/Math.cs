@@ -88,6 +88,7 @@ namespace UnityEngine
     {
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+        public static int Min(int a, int b) => Math.Min(a, b);
     }
 
     public static class Random
