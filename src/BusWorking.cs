@@ -56,9 +56,9 @@ public class BusWorking : MonoBehaviour {
         GameControl.BusDoorEvent -= OpenDoor;
     }
 
-    void OpenDoor(bool temp)
+    void OpenDoor(bool open)
     {
-        if (temp)
+        if (open)
         {
             doors.GetComponent<Animator>().SetBool("doorclose", false);
             doors.GetComponent<Animator>().SetBool("dooropen", true);

@@ -495,23 +495,23 @@ public class GameControl : MonoBehaviour
         parkingSignalActiveBtn.SetActive(false);
     }
 
-    IEnumerator Signalactivated(GameObject temp,GameObject signalbtn)
+    IEnumerator Signalactivated(GameObject signal,GameObject signalbtn)
     {
-        temp.SetActive(true);
+        signal.SetActive(true);
         signalbtn.SetActive(true);
         sound.signalBlinkSounds();
         yield return new WaitForSeconds(0.3f);
-        temp.SetActive(false);
+        signal.SetActive(false);
         signalbtn.SetActive(false);
         yield return new WaitForSeconds(0.5f);
-        StartCoroutine(Signalactivated(temp,signalbtn));
+        StartCoroutine(Signalactivated(signal,signalbtn));
     }
 
-    bool temp;
+    bool doorOpen;
     public void BusDoor()
     {
-        temp = !temp;
-        door?.Invoke(temp);
+        doorOpen = !doorOpen;
+        door?.Invoke(doorOpen);
         BusDoorEvent(true);
         busdoorbtn.SetActive(false);
         SpeedUppassengers.SetActive(true);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// it hides itself, counts one boarded passenger and adds 1000 cash.
 /// </summary>
 public class characterMovement : MonoBehaviour {
-	private GameObject temp;
+	private GameObject door;
 	private bool done;
 	public GameObject dollar;
 	public UnityEngine.UI.Text cashtext;
@@ -17,9 +17,9 @@ public class characterMovement : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		temp=GameObject.FindGameObjectWithTag("door");
+		door=GameObject.FindGameObjectWithTag("door");
 		this.gameObject.GetComponent<Animation>().Play("Move_Walk225");
-		this.transform.position=Vector3.MoveTowards(this.transform.position,temp.transform.position,0.06f);
+		this.transform.position=Vector3.MoveTowards(this.transform.position,door.transform.position,0.06f);
 
 		Debug.DrawRay(new Vector3(this.transform.position.x,this.transform.position.y+1.5f,this.transform.position.z),this.transform.forward);
 		// The ray starts 1.5 units above the pivot and is 1 unit long, so only a player directly

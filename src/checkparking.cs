@@ -69,7 +69,7 @@ public class checkparking : MonoBehaviour {
 				controls.SetActive(false);
 				controllers.BreakButtonPressed ();
 				campos.RotateCam(this.gameObject);
-				StartCoroutine(gamecolpete());
+				StartCoroutine(gameComplete());
 			}else{
 				// On the first park, parksucces starts boarding. done1 restores the controls once
 				// it clears.
@@ -127,7 +127,7 @@ public class checkparking : MonoBehaviour {
 		parksucces=false;
 	}
 
-	IEnumerator gamecolpete(){
+	IEnumerator gameComplete(){
 		yield return new WaitForSeconds(1.5f);
 		gamecond.LevelComplete();
 	}
