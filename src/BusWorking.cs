@@ -156,7 +156,7 @@ public class BusWorking : MonoBehaviour {
             rand = Mathf.Min(Random.Range(3, stationPassengers.transform.GetChild(VehicleManager.vNo).childCount), stationPassengers.transform.GetChild(VehicleManager.vNo).childCount);
             for (int i = 0; i < rand; i++)
             {
-                stationPassengers.transform.GetChild(VehicleManager.vNo).transform.GetChild(i).GetComponent<PassengerController>().ActiveNow = true;
+                stationPassengers.transform.GetChild(VehicleManager.vNo).GetChild(i).GetComponent<PassengerController>().ActiveNow = true;
             }
             busdoorbtn.SetActive(true);
         }
@@ -292,8 +292,8 @@ public class BusWorking : MonoBehaviour {
         if (coll.gameObject.tag == "activetrain")
         {
             coll.gameObject.tag = "Untagged";
-            coll.transform.parent.parent.transform.parent.GetComponent<FluffyUnderware.Curvy.Examples.TrainManager>().enabled = true;
-            coll.transform.parent.parent.transform.parent.GetComponent<FluffyUnderware.Curvy.Examples.TrainManager>().Speed = 25f;
+            coll.transform.parent.parent.parent.GetComponent<FluffyUnderware.Curvy.Examples.TrainManager>().enabled = true;
+            coll.transform.parent.parent.parent.GetComponent<FluffyUnderware.Curvy.Examples.TrainManager>().Speed = 25f;
         }
         if(coll.gameObject.tag == "signal")
         { 

@@ -20,16 +20,16 @@ public class CameraController : MonoBehaviour {
         campositions = obj.transform.GetChild(0).GetChild(0).FindChild("campos").gameObject;
         camAngle = campositions.transform.childCount;
         smooth.LookAt = campositions.transform;
-        smooth.MoveTo = campositions.transform.GetChild(0).transform;
-        smooth.RollTo = campositions.transform.GetChild(0).transform;
-        orbitCam.target = campositions.transform.GetChild(0).transform;
+        smooth.MoveTo = campositions.transform.GetChild(0);
+        smooth.RollTo = campositions.transform.GetChild(0);
+        orbitCam.target = campositions.transform.GetChild(0);
     }
 
     IEnumerator RotateCamAround()
     {
         while(true)
         {
-            campositions.transform.GetChild(0).transform.RotateAround(campositions.transform.GetChild(0).transform.position, Vector3.up, 35 * Time.deltaTime);
+            campositions.transform.GetChild(0).RotateAround(campositions.transform.GetChild(0).position, Vector3.up, 35 * Time.deltaTime);
             yield return null;
         }
     }
@@ -70,8 +70,8 @@ public class CameraController : MonoBehaviour {
             smooth.gameObject.SetActive(true);
             campositions.transform.GetChild(1).gameObject.SetActive(false);
             campositions.transform.GetChild(3).gameObject.SetActive(false);
-            smooth.MoveTo = campositions.transform.GetChild(camnum).transform;
-            smooth.RollTo = campositions.transform.GetChild(camnum).transform;
+            smooth.MoveTo = campositions.transform.GetChild(camnum);
+            smooth.RollTo = campositions.transform.GetChild(camnum);
         }
         
     }
@@ -110,8 +110,8 @@ public class CameraController : MonoBehaviour {
             campositions.transform.GetChild(1).gameObject.SetActive(false);
 
             campositions.transform.GetChild(3).gameObject.SetActive(false);
-            smooth.MoveTo = campositions.transform.GetChild(camnum).transform;
-            smooth.RollTo = campositions.transform.GetChild(camnum).transform;
+            smooth.MoveTo = campositions.transform.GetChild(camnum);
+            smooth.RollTo = campositions.transform.GetChild(camnum);
         }
 
     }

@@ -126,7 +126,7 @@ public class GameControl : MonoBehaviour
         {
             if (trainSliderLeftRight.value > 0 || trainSliderLeftRight.value < 0)
             {
-                trainSliderLeftRight.value = Mathf.Lerp(trainSliderLeftRight.value, 0, (1.5f) * Time.deltaTime);
+                trainSliderLeftRight.value = Mathf.Lerp(trainSliderLeftRight.value, 0, 1.5f * Time.deltaTime);
             }
             else
             {
@@ -239,7 +239,7 @@ public class GameControl : MonoBehaviour
     {
                trainSlider.value = 0;
         trainBrakeRatio = trainBrakeRatio * 3;
-        sound.trainBrakeSounds(trainControls.transform.GetChild(0).transform.GetChild(0).GetComponent<SplineController>().Speed);
+        sound.trainBrakeSounds(trainControls.transform.GetChild(0).GetChild(0).GetComponent<SplineController>().Speed);
       
     }
 
@@ -478,7 +478,7 @@ public class GameControl : MonoBehaviour
             carsignals.transform.GetChild(0).gameObject.SetActive(true);
             carsignals.transform.GetChild(1).gameObject.SetActive(true);
             carsignals.SetActive(false);
-            StartCoroutine(Signalactivated(carsignals.gameObject,parkingSignalActiveBtn));
+            StartCoroutine(Signalactivated(carsignals,parkingSignalActiveBtn));
 
         }
 
@@ -534,7 +534,7 @@ public class GameControl : MonoBehaviour
 
     public void FuelWatchVideo()
     {
-        if ((AdsManager.instance.CheckRewardedVideoIsAvailable()))
+        if (AdsManager.instance.CheckRewardedVideoIsAvailable())
         {
             
             AdsManager.instance.ShowRewardedVideo();

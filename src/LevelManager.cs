@@ -77,7 +77,7 @@ public class LevelManager : MonoBehaviour
         else
         {
             objectivedialoge.SetActive(true);
-            objectivedialoge.transform.GetChild(0).transform.GetChild(0).GetComponent<Text>().text = "Practice your driving skills and get ready for army challenges.";
+            objectivedialoge.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "Practice your driving skills and get ready for army challenges.";
             StartCoroutine(objectivedisappear());
         }
     }

@@ -21,9 +21,9 @@ public class checkSignalForPlayer : MonoBehaviour {
 			if (hit.collider.tag == "sigstop"&& !detctSignal) {
 				detctSignal = true;
 				Debug.Log ("stop now");
-				if(hit.collider.gameObject.transform.parent.transform.GetChild(0).gameObject.activeSelf){
+				if(hit.collider.gameObject.transform.parent.GetChild(0).gameObject.activeSelf){
 					Debug.Log ("ruk jao");
-				}else if(hit.collider.gameObject.transform.parent.transform.GetChild(1).gameObject.activeSelf){
+				}else if(hit.collider.gameObject.transform.parent.GetChild(1).gameObject.activeSelf){
 					Debug.Log ("ready to go");
 				}else{
 					Debug.Log ("gooooooooo");
@@ -41,9 +41,9 @@ public class checkSignalForPlayer : MonoBehaviour {
 		if(Physics.Raycast (transform.position, transform.forward, out hit, distance1)) {
 			if (hit.collider.tag == "sigstop" && !detctSignal1) {
 				detctSignal1 = true;
-				if(hit.collider.gameObject.transform.parent.transform.GetChild(0).gameObject.activeSelf){
+				if(hit.collider.gameObject.transform.parent.GetChild(0).gameObject.activeSelf){
 					Debug.Log ("gameover");
-				}else if(hit.collider.gameObject.transform.parent.transform.GetChild(1).gameObject.activeSelf){
+				}else if(hit.collider.gameObject.transform.parent.GetChild(1).gameObject.activeSelf){
 					Debug.Log ("gameover not");
 				}else{
 					Debug.Log ("gameover not");

@@ -63,8 +63,8 @@ public class checkparking : MonoBehaviour {
 			// With all passengers aboard, this shows the vehicle's Passenger children, locks the
 			// controls and brake, turns the camera, and completes after 1.5 s.
 			if(passengerloaded){
-				for(int a=0;a<transform.FindChild("Passenger").transform.childCount;a++){
-					transform.FindChild("Passenger").transform.GetChild(a).gameObject.SetActive(true);
+				for(int a=0;a<transform.FindChild("Passenger").childCount;a++){
+					transform.FindChild("Passenger").GetChild(a).gameObject.SetActive(true);
 				}
 				controls.SetActive(false);
 				controllers.BreakButtonPressed ();
@@ -154,19 +154,19 @@ public class checkparking : MonoBehaviour {
 		if(coll.gameObject.tag=="park1"){
 			park1=true;
 			// The bay is the grandparent of the corner trigger.
-			parkingobj=coll.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+			parkingobj=coll.gameObject.transform.parent.parent.gameObject;
 		}
 		if(coll.gameObject.tag=="park2"){
 			park2=true;
-			parkingobj=coll.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+			parkingobj=coll.gameObject.transform.parent.parent.gameObject;
 		}
 		if(coll.gameObject.tag=="park3"){
 			park3=true;
-			parkingobj=coll.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+			parkingobj=coll.gameObject.transform.parent.parent.gameObject;
 		}
 		if(coll.gameObject.tag=="park4"){
 			park4=true;
-			parkingobj=coll.gameObject.transform.parent.gameObject.transform.parent.gameObject;
+			parkingobj=coll.gameObject.transform.parent.parent.gameObject;
 		}
 	}
 

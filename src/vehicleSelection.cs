@@ -235,10 +235,10 @@ public class vehicleSelection : MonoBehaviour {
 		vehicle.transform.GetChild(vehiclecount).gameObject.SetActive(true);
 		
 		//Change Camera Target
-		chaseCam.LookAt = vehicle.transform.GetChild(vehiclecount).GetChild(0).transform;
+		chaseCam.LookAt = vehicle.transform.GetChild(vehiclecount).GetChild(0);
 		// A vehicle's child 0 is the look target, and that child's own child 0 is the camera
 		// position.
-		chaseCam.MoveTo = vehicle.transform.GetChild(vehiclecount).GetChild(0).GetChild(0).transform;
+		chaseCam.MoveTo = vehicle.transform.GetChild(vehiclecount).GetChild(0).GetChild(0);
 		
 		PlayerPrefs.SetInt("vehicle",vehiclecount);
 		
@@ -260,8 +260,8 @@ public class vehicleSelection : MonoBehaviour {
 		vehicle.transform.GetChild(vehiclecount).gameObject.SetActive(true);
 		
 		//Change Camera Target
-		chaseCam.MoveTo = vehicle.transform.GetChild(vehiclecount).GetChild(0).GetChild(0).transform;
-		chaseCam.LookAt = vehicle.transform.GetChild(vehiclecount).GetChild(0).transform;
+		chaseCam.MoveTo = vehicle.transform.GetChild(vehiclecount).GetChild(0).GetChild(0);
+		chaseCam.LookAt = vehicle.transform.GetChild(vehiclecount).GetChild(0);
 		PlayerPrefs.SetInt("vehicle",vehiclecount);
 		
 		SetLock();
